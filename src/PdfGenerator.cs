@@ -238,9 +238,9 @@ namespace BrineMex
 		{
 			// The date is today's, not the report period, e.g. saub_report_A_B_C_05.03.21.pdf.
 			var name = $"saub_report_{info.Deposit}_{info.Cluster}_{info.Well}_{DateTime.Now:dd.MM.yy}.pdf";
-			// Well, field or pad names may hold characters such as '/' or ':'; each is replaced
-			// with '_'.
-			foreach (var c in Path.GetInvalidFileNameChars())
+			// Well, field or pad names may hold characters such as '/' or ':'; each that this or
+			// any other system forbids in a file name is replaced with '_'.
+			foreach (var c in new string(Path.GetInvalidFileNameChars()) + ":*?\"<>|\\")
 			{
 				name = name.Replace(c, '_');
 			}
