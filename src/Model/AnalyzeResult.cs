@@ -35,11 +35,11 @@ namespace BrineMex.Model
 				result.MaxDate = saubMinMaxData.Max;
 			}
 			var messagesData = source.GetMessages(DateTime.MinValue, DateTime.MaxValue);
-			// Min and Max here throw on an empty message set, since the date is a non-nullable
-			// DateTime.
-			var msgMinMaxData = new { Min = messagesData.Min(m => m.Date), Max = messagesData.Max(m => m.Date),
-				Count = messagesData.Count()
-			};
+			// Grouped the same way, so an empty message set gives null rather than a throw from Min
+			// and Max.
+			var msgMinMaxData = messagesData.GroupBy(i=>1).Select(g => new { Min = g.Min(m => m.Date), Max = g.Max(m => m.Date),
+				Count = g.Count()
+			}).FirstOrDefault();
 			if(msgMinMaxData != null)
 			{
 				result.MinDate = result.MinDate < msgMinMaxData.Min ? result.MinDate : msgMinMaxData.Min;
