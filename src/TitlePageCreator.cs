@@ -39,9 +39,9 @@ namespace BrineMex
 
 		public override void AddPages(Document document)
 		{
-			// Scaling to 33% and then fixing the height at 90 points keeps the logo the same size
+			// Fixing the height at 90 points and scaling it to 33% keeps the logo the same size
 			// whatever the image resolution.
-			Logo.Scale(33, 33)
+			Logo.Scale(0.33f, 0.33f)
 				.SetHeight(90)
 				.SetMarginBottom(40)
 				.SetMarginTop(60)

@@ -59,8 +59,11 @@ namespace BrineMex.Tests
 		public void Make_WritesTitlePage()
 		{
 			using var pdf = MakeAndRead();
-			var text = pdf.GetPage(1).Text;
+			var page = pdf.GetPage(1);
+			var text = page.Text;
+			var logo = page.GetImages().Single().BoundingBox;
 			Assert.Equal(1, pdf.NumberOfPages);
+			Assert.True(logo.Left >= 0 && logo.Right <= page.Width && logo.Height <= 90, $"logo at {logo}");
 			Assert.Contains("период: 01.01.2026 08:00 - 01.01.2026 11:00", text);
 			Assert.Contains("Месторождение: Северное", text);
 			Assert.Contains($"Сформирован  {DateTime.Now:dd.MM.yyyy}", text);

@@ -260,7 +260,8 @@ namespace iText.Layout.Element
 		}
 
 		/// <summary>
-		/// The width follows the height, so that the image keeps its proportions.
+		/// The width follows the height, so that the image keeps its proportions; the scaling then
+		/// applies to both, as in iText 7.
 		/// </summary>
 		public Image SetHeight(float height)
 		{
@@ -277,11 +278,8 @@ namespace iText.Layout.Element
 		Sharp.IElement ISharpElement.ToSharp(PdfFont inherited)
 		{
 			var image = imageData.SharpImage;
-			image.ScaleAbsolute(image.Width * horizontalScaling, image.Height * verticalScaling);
-			if (height.HasValue)
-			{
-				image.ScaleAbsolute(image.ScaledWidth * height.Value / image.ScaledHeight, height.Value);
-			}
+			var width = height.HasValue ? image.Width * height.Value / image.Height : image.Width;
+			image.ScaleAbsolute(width * horizontalScaling, (height ?? image.Height) * verticalScaling);
 			// A borderless one-cell table keeps the margins, which iTextSharp drops for an image at
 			// the top of a page.
 			var table = new SharpPdf.PdfPTable(1) { WidthPercentage = 100 };
