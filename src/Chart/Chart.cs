@@ -184,27 +184,19 @@ namespace BrineMex.Chart
 
 		/// <summary>
 		/// Loads one page of data. When there are more than 1024 rows it keeps only rows whose Id
-		/// is a multiple of ceil(total/1024); e.g. 3000 rows gives a ratio of 3. Any error gives
-		/// null, which Draw treats as no data.
+		/// is a multiple of ceil(total/1024); e.g. 3000 rows gives a ratio of 3. An error of the
+		/// data source is passed on, so that the report is not declared complete without its charts.
 		/// </summary>
 		private IEnumerable<DataSaubReport> GetSparedData(DateTime begin, TimeSpan step)
 		{
-			try
+			var data = dataSource.GetDataSaubItems(begin, begin + step);
+			var total = data.Count();
+			var ratio = (int)Math.Ceiling((double)total / 1024);
+			if (ratio > 1)
 			{
-				var data = dataSource.GetDataSaubItems(begin, begin + step);
-				var total = data.Count();
-				var ratio = (int)Math.Ceiling((double)total / 1024);
-				if (ratio > 1)
-				{
-					data = data.Where(a => a.Id % ratio == 0);
-				}
-				return data.ToList();
+				data = data.Where(a => a.Id % ratio == 0);
 			}
-			catch 
-			{ 
-
-			}
-			return null;
+			return data.ToList();
 		}
 
         #endregion
