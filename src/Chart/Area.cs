@@ -49,18 +49,15 @@ namespace BrineMex.Chart
 			{
 				return;
 			}
-			var min_max = FindMinMax(data);
-			var min = min_max.Min;
-			var max = min_max.Max;
+			var (min, max) = FindMinMax(data);
 			DrawScale(canvas, rectangle, min, max);
-			var area = rectangle;
-			Grid?.Draw(canvas, area);
+			Grid?.Draw(canvas, rectangle);
 			foreach (var serie in Series)
 			{
 				serie.StepsCount = Grid.VCount;
 				serie.MinValue = min;
 				serie.MaxValue = max;
-				serie.Draw(canvas, area, begin, step, data);
+				serie.Draw(canvas, rectangle, begin, step, data);
 			}
 		}
 
