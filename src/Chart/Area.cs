@@ -83,11 +83,10 @@ namespace BrineMex.Chart
 			foreach (var serie in Series)
 			{
 				// Only line series have an Accessor, so other series do not affect the range.
-				if(!(serie is LineSeries))
+				if(!(serie is LineSeries line))
 				{
 					continue;
 				}
-				LineSeries line = (LineSeries)serie;
 				if(!IsMinValueFixed)
 				{
 					minData = data.Where(i => line.Accessor(i).HasValue).Min(line.Accessor);
