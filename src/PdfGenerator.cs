@@ -224,12 +224,11 @@ namespace BrineMex
 			}
 
 			var name = Path.GetFileNameWithoutExtension(fileName);
-			var dir = Path.GetDirectoryName(fileName);
 			var ext = Path.GetExtension(fileName);
 			var result = FileName;
 			for(int i = 1; File.Exists(result);)
 			{
-				result = Path.Combine(dir, name + "_" + (i++).ToString() + ext);
+				result = Path.Combine(dirName, name + "_" + (i++).ToString() + ext);
 			}
 			return result;
 		}
